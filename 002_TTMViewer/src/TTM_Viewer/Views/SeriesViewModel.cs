@@ -1,0 +1,50 @@
+using System.Collections;
+using System.ComponentModel;
+using TTM_Viewer.Behaviours;
+
+namespace TTM_Viewer.Views
+{
+    public class SeriesViewModel : PropertyChangedNotifier
+    {
+        #region Datafields
+
+        private SeriesTypeEnum type;
+        private IEnumerable source;
+        private string xPath;
+        private string yPath;
+        private string title;
+        private double maxTime;
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The names passed to OnPropertyChagned are literals and must match the property names, or
+        /// bindings will not refresh.
+        /// </summary>
+        public SeriesTypeEnum Type { get => type; set { type = value; OnPropertyChagned("Type"); } }
+        public IEnumerable Source { get => source; set { source = value; OnPropertyChagned("Source"); } }
+        public string XPath { get => xPath; set { xPath = value; OnPropertyChagned("XPath"); } }
+        public string YPath { get => yPath; set { yPath = value; OnPropertyChagned("YPath"); } }
+        public string Title { get => title; set { title = value; OnPropertyChagned("Title"); } }
+        public double MaxTime { get => maxTime; set { maxTime = value; OnPropertyChagned("MaxTime"); } }
+        #endregion
+
+    }
+
+    #region helpers
+
+    public class PropertyChangedNotifier : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Raising with no subscribers does nothing, because of the null-conditional call.
+        /// </summary>
+        public void OnPropertyChagned(string name)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+    }
+    #endregion
+}
