@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LSS.Gui.WPF.ViewModels;
+using TTM.Base.ViewModels;
 
 namespace DALRITRO.BRIRARA.EasyAPE.Plugins
 {

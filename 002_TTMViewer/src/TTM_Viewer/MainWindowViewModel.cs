@@ -4,7 +4,7 @@ using System.Linq;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Input;
-using LSS.Gui.WPF.ViewModels;
+using TTM.Base.ViewModels;
 using TTM.Base.Commands;
 using TTM.Base.Dialogs;
 using TTM_Viewer.DTOs;

@@ -1,6 +1,5 @@
 using System;
 using TTM_Viewer.DTOs;
-using TTM_Viewer.ExcelImport.Importer;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,0 +1,11 @@
+namespace TTM.Base.Dialogs
+{
+    public enum DialogButtonsEnum
+    {
+        OK,
+        Cancel,
+        OKCancel,
+        YesNo,
+        YesNoCancel
+    }
+}

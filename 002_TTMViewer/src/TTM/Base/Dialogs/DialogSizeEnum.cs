@@ -1,0 +1,11 @@
+namespace TTM.Base.Dialogs
+{
+    public enum DialogSizeEnum
+    {
+        Small,
+        Medium,
+        Large,
+        LargeMaximum,
+        Maximum
+    }
+}

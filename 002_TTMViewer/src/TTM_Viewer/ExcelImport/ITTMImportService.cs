@@ -1,0 +1,7 @@
+namespace TTM_Viewer.ExcelImport
+{
+    public interface ITTMImportService
+    {
+        TTMImportContainer Import(string filePath);
+    }
+}
