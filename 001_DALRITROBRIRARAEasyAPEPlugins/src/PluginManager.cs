@@ -49,10 +49,9 @@ namespace DALRITRO.BRIRARA.EasyAPE.Plugins
 
             if (string.IsNullOrEmpty(version)) return;
 
-            // First takes any folder starting with this prefix, so with prefix_1.2.3 and
-            // prefix_1.2.30 either may be chosen.
-            var versionDirInfo = dirInfo.GetDirectories()
-                .First(x => x.Name.StartsWith(PluginPrefix + "_" + version));
+            // The first folder whose own version, read as in GetHighestVersion, is the highest.
+            var versionDirInfo = directories
+                .First(x => GetHighestVersion(new[] { x }) == version);
             var binDirInfo = versionDirInfo.GetDirectories().SingleOrDefault(x => x.Name == Bin);
 
             if (binDirInfo == null) return;
