@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using NPOI.HSSF.UserModel;
@@ -25,7 +26,7 @@ namespace TTM_Viewer.Tests
         /// Writes a sheet in the layout ExcelImportInfragistics reads: column 0 is Time, column j
         /// has product[j] in row 0 (null leaves the cell empty) and header headers[j] in row 3.
         /// </summary>
-        internal static string WriteTtm(string[] products, string[] headers)
+        internal static string WriteTtm(string[] products, string[] headers, double fraction = 0)
         {
             var workbook = new HSSFWorkbook();
             var sheet = workbook.CreateSheet("Results");
@@ -41,7 +42,7 @@ namespace TTM_Viewer.Tests
             }
             for (var i = 4; i < 7; i++)
                 for (var j = 0; j < headers.Length; j++)
-                    rows[i].CreateCell(j).SetCellValue(j * 10 + i);
+                    rows[i].CreateCell(j).SetCellValue(j * 10 + i + fraction);
 
             var path = TempFile(".ttm");
             using (var stream = File.Create(path)) workbook.Write(stream);
@@ -79,6 +80,23 @@ namespace TTM_Viewer.Tests
             var chip = ((List<SimulationResultDTO>)((Dictionary<string, object>)container.Results["P2"])["Chi"]).Single();
             Assert.Equal(("Mon7", "Drv7", 7, 8, "A"), (chip.MonitoringNodeName, chip.DrvNodeName, chip.MonitoringNode, chip.DrvNode, chip.Unit));
             Assert.Equal(new double[] { 74, 75, 76 }, chip.Values);
+        }
+
+        [Fact]
+        public void TtmFractionsAreReadUnderACommaDecimalCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                var container = new TTMImportService().Import(WriteTtm(Repeat("P1"), Header(Kinds), 0.5));
+
+                Assert.Equal(new[] { 4.5, 5.5, 6.5 }, ((SimulationResultDTO)container.Results["Time"]).Values);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         internal static string WriteTtmp(string extension)

@@ -37,7 +37,17 @@ namespace TTM_Viewer
             var fileName = args[1];
 
             var importer = new TTMImportService();
-            var data = importer.Import(fileName);
+            TTMImportContainer data;
+            try
+            {
+                data = importer.Import(fileName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show($"File could not be imported: {ex.Message}");
+                Current.Shutdown();
+                return;
+            }
 
             var viewModel = new MainWindowViewModel(data, importer);
 
@@ -49,6 +59,7 @@ namespace TTM_Viewer
                 if (result != DialogResultEnum.Ok)
                 {
                     Current.Shutdown();
+                    return;
                 }
 
                 viewModel.AddNewCharts(vm.SelectedCurves);

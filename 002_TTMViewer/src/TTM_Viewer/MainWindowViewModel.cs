@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -123,7 +124,7 @@ namespace TTM_Viewer
 
                             var separator = simulationResultDtos[index].DrvNodeName == "" ? "" : "/";
                             newChartViewModel.AddSeries(seriesToAdd, simulationResultDtos[index].MonitoringNodeName + separator + simulationResultDtos[index].DrvNodeName);
-                            maxMilliSeconds = seriesToAdd.Last().AbsoluteMilliSeconds > maxMilliSeconds ? seriesToAdd.Last().AbsoluteMilliSeconds : maxMilliSeconds;
+                            maxMilliSeconds = seriesToAdd.Any() && seriesToAdd.Last().AbsoluteMilliSeconds > maxMilliSeconds ? seriesToAdd.Last().AbsoluteMilliSeconds : maxMilliSeconds;
 
                             index++;
                         }
@@ -148,7 +149,16 @@ namespace TTM_Viewer
 
         void Import(string filePath)
         {
-            var importedData = _importService.Import(filePath);
+            TTMImportContainer importedData;
+            try
+            {
+                importedData = _importService.Import(filePath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show($"File could not be imported: {ex.Message}");
+                return;
+            }
 
             _products = importedData.Results;
             _scenarioName = importedData.ScenarioName;

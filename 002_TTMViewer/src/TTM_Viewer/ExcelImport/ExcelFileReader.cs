@@ -29,8 +29,9 @@ namespace TTM_Viewer.ExcelImport
                 workbook = excel.Workbooks.Open(excelFilePath, ReadOnly: true);
                 worksheet = workbook.ActiveSheet;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                throw new Exception($"Excel file {excelFilePath} could not be opened.", ex);
             }
         }
 

@@ -68,9 +68,9 @@ namespace TTM_Viewer.ExcelImport
 
             List<SimulationResultDTO> simulationresultsData = new List<SimulationResultDTO>();
             //ScenarioName
-            string nameOfProduction = workbook.ActiveWorksheet.Rows[0].Cells[1].Value.ToString();
+            string nameOfProduction = workbook.ActiveWorksheet.Rows[0].Cells[1].Value?.ToString();
             string scenarioName = workbook.ActiveWorksheet.Rows[0].Cells[0].Value?.ToString();
-            string monitoringChannel = workbook.ActiveWorksheet.Rows[1].Cells[1].Value.ToString();
+            string monitoringChannel = workbook.ActiveWorksheet.Rows[1].Cells[1].Value?.ToString();
 
             for (int j = 0; j < cellCount; j++)
             {
@@ -121,9 +121,9 @@ namespace TTM_Viewer.ExcelImport
                         // throws.
                         if (i >= 4)
                         {
-                            var valueAsString = workbook.ActiveWorksheet.Rows[i].Cells[j].Value.ToString();
+                            var valueAsString = System.Convert.ToString(workbook.ActiveWorksheet.Rows[i].Cells[j].Value, CultureInfo.InvariantCulture);
 
-                            SimulationresultsData.Values.Add(getDouble(workbook.ActiveWorksheet.Rows[i].Cells[j].Value.ToString()));
+                            SimulationresultsData.Values.Add(getDouble(valueAsString));
                         }
                     }
                 }

@@ -54,7 +54,15 @@ namespace TTM.Base.Commands
             return false;
         }
 
-        public event EventHandler CanExecuteChanged;
+        /// <summary>
+        /// Hooked to the CommandManager, so bound controls ask CanExecute again whenever WPF
+        /// suggests a requery.
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
 
         public void Execute(object parameter)
         {
@@ -64,7 +72,7 @@ namespace TTM.Base.Commands
             }
             catch (Exception)
             {
-                // Try for other VMs without EA
+                throw;
             }
 
         }

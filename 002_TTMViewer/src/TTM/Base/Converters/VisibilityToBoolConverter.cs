@@ -23,7 +23,7 @@ namespace TTM.Base.Converters
                     return Visibility.Visible;
                 }
             }
-            else if ((bool)value)
+            else if (value != null && (bool)value)
             {
                 return Visibility.Visible;
             }

@@ -28,7 +28,10 @@ namespace TTM.Base.Dialogs
 
             try
             {
-                Icon = ToImageSource(System.Drawing.Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().ManifestModule.Name));
+                using (var icon = System.Drawing.Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location))
+                {
+                    Icon = ToImageSource(icon);
+                }
             }
             catch (Exception)
             {

@@ -20,13 +20,13 @@ namespace TTM.Base.Extensions
         }
 
         /// <summary>
-        /// Attaches a handler on each change, never detaches it, and ignores the value, so setting
-        /// it twice means two handlers and a double execution.
+        /// Attaches the handler once per grid; it reads the current command on each double click.
         /// </summary>
         public static void AttachOrRemoveMouseDoubleClickEvent(DependencyObject obj,DependencyPropertyChangedEventArgs args)
         {
             if (obj is Infragistics.Controls.Grids.XamGrid control)
             {
+                control.PreviewMouseDoubleClick -= xamGrid_PreviewMouseDoubleClick;
                 control.PreviewMouseDoubleClick += xamGrid_PreviewMouseDoubleClick;
             }
         }

@@ -60,17 +60,19 @@ namespace TTM.Base.ViewModels
         }
 
         /// <summary>
-        /// Runs on the thread that started the worker, usually the UI thread. Update is skipped if
-        /// LoadData threw, exceptions from Update are swallowed, and IsBusy is always cleared.
+        /// Runs on the thread that started the worker, usually the UI thread. As in the synchronous
+        /// refresh, Update receives an exception of LoadData in its Error, exceptions from Update
+        /// reach the caller, and IsBusy is always cleared.
         /// </summary>
         void loadingWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             try
             {
-                if (e.Error == null) Update(e);
+                Update(e);
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -92,7 +94,7 @@ namespace TTM.Base.ViewModels
 
             try
             {
-                // Unlike the async path, Update still runs after LoadData throws, and receives the
+                // As in the async path, Update still runs after LoadData throws, and receives the
                 // exception in its Error.
                 LoadData(isInitialLoad, workerArgs);
             }
@@ -228,7 +230,7 @@ namespace TTM.Base.ViewModels
             {
                 return saveAndCloseCommand ?? (saveAndCloseCommand = new RelayCommand(param =>
                 {
-                    SaveAndClose(true);
+                    SaveAndClose(false);
                 },
                 this.CheckCanSave));
             }

@@ -25,8 +25,8 @@ namespace TTM.Base.Views
         public static readonly DependencyProperty SelectedRowItemsProperty = DependencyProperty.Register("SelectedRowItems", typeof(IEnumerable), typeof(XamGridBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         public static readonly DependencyProperty ExpandRowsProperty = DependencyProperty.Register("ExpandRows", typeof(bool), typeof(XamGridBase));
         /// <summary>
-        /// The callback subscribes a new handler every time the property changes, so setting it
-        /// twice runs the command twice per selection change.
+        /// The callback subscribes one handler when the first command is set; it reads the current
+        /// command on each selection change.
         /// </summary>
         public static readonly DependencyProperty SelectedRowsChangedCommandProperty = DependencyProperty.Register("SelectedRowsChangedCommand", typeof(ICommand), typeof(XamGridBase), new UIPropertyMetadata
         {
@@ -39,6 +39,8 @@ namespace TTM.Base.Views
                 // XamGridBase itself.
                 throw new InvalidOperationException("Can only use MyXamGrid.SelectedRowsChangedCommand on a XamGrid control");
             }
+
+            if (e.OldValue != null) return;
 
             grid.SelectedRowsCollectionChanged += (sender, e2) =>
             {
@@ -115,11 +117,16 @@ namespace TTM.Base.Views
 
                     if (saveFileDialog.ShowDialog() == true)
                     {
-                        // The stream is not closed if Save throws.
                         var stream = saveFileDialog.OpenFile();
-                        var wb = PrepareWorkbook();
-                        wb.Save(stream);
-                        stream.Close();
+                        try
+                        {
+                            var wb = PrepareWorkbook();
+                            wb.Save(stream);
+                        }
+                        finally
+                        {
+                            stream.Close();
+                        }
                     }
                 }
             }
