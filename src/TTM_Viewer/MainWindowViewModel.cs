@@ -20,7 +20,7 @@ namespace TTM_Viewer
         private RelayCommand _addChartCommand;
         private ObservableCollection<ChartViewModel> _chartViewModels;
         private readonly ITTMImportService _importService;
-        private const int SimulationParamaterSubstringLength = 3;
+        private const int SimulationParameterSubstringLength = 3;
         private Dictionary<string, object> _products;
         private string _scenarioName;
 
@@ -96,7 +96,7 @@ namespace TTM_Viewer
             {
 
                 var product = selectedCurve.Product;
-                var simulationParameter = selectedCurve.Value.Substring(0, SimulationParamaterSubstringLength);
+                var simulationParameter = selectedCurve.Value.Substring(0, SimulationParameterSubstringLength);
 
                 try
                 {
@@ -114,7 +114,7 @@ namespace TTM_Viewer
                             for (int i = 0; i < xAxisList.Values.Count; i++)
                             {
 
-                                if (monitoringCurve.Values[i] > 800) //because of stange simulation values
+                                if (monitoringCurve.Values[i] > 800) // because of strange simulation values
                                 {
                                     break;
                                 }

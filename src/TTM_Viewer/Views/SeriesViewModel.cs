@@ -19,15 +19,15 @@ namespace TTM_Viewer.Views
         #region Properties
 
         /// <summary>
-        /// The names passed to OnPropertyChagned are literals and must match the property names, or
+        /// The names passed to OnPropertyChanged are literals and must match the property names, or
         /// bindings will not refresh.
         /// </summary>
-        public SeriesTypeEnum Type { get => type; set { type = value; OnPropertyChagned("Type"); } }
-        public IEnumerable Source { get => source; set { source = value; OnPropertyChagned("Source"); } }
-        public string XPath { get => xPath; set { xPath = value; OnPropertyChagned("XPath"); } }
-        public string YPath { get => yPath; set { yPath = value; OnPropertyChagned("YPath"); } }
-        public string Title { get => title; set { title = value; OnPropertyChagned("Title"); } }
-        public double MaxTime { get => maxTime; set { maxTime = value; OnPropertyChagned("MaxTime"); } }
+        public SeriesTypeEnum Type { get => type; set { type = value; OnPropertyChanged("Type"); } }
+        public IEnumerable Source { get => source; set { source = value; OnPropertyChanged("Source"); } }
+        public string XPath { get => xPath; set { xPath = value; OnPropertyChanged("XPath"); } }
+        public string YPath { get => yPath; set { yPath = value; OnPropertyChanged("YPath"); } }
+        public string Title { get => title; set { title = value; OnPropertyChanged("Title"); } }
+        public double MaxTime { get => maxTime; set { maxTime = value; OnPropertyChanged("MaxTime"); } }
         #endregion
 
     }
@@ -41,7 +41,7 @@ namespace TTM_Viewer.Views
         /// <summary>
         /// Raising with no subscribers does nothing, because of the null-conditional call.
         /// </summary>
-        public void OnPropertyChagned(string name)
+        public void OnPropertyChanged(string name)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
