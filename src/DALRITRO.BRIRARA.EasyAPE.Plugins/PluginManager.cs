@@ -65,10 +65,10 @@ namespace DALRITRO.BRIRARA.EasyAPE.Plugins
                     var type = t.GetInterface("IFileHandlerPlugin");
                     if (type == null) continue;
                     var item = assembly.CreateInstance(t.FullName);
-                    var val = item as IFileHandlerPlugin;
-                    if (val == null) continue;
-                    _fileHandlerPlugins.Add(val);
-                    var dictionary = val.GetResourceDictionary();
+                    var plugin = item as IFileHandlerPlugin;
+                    if (plugin == null) continue;
+                    _fileHandlerPlugins.Add(plugin);
+                    var dictionary = plugin.GetResourceDictionary();
                     if (dictionary != null) Application.Current.Resources.MergedDictionaries.Add(dictionary);
                 }
             }
@@ -79,14 +79,12 @@ namespace DALRITRO.BRIRARA.EasyAPE.Plugins
             Version maxVersion = null;
             foreach (var directory in directories)
             {
-                var versionString = directory.Name.Split('_')[1].Split('.');
-                var version = versionString[0] + "." + versionString[1] + "." + versionString[2];
+                var versionParts = directory.Name.Split('_')[1].Split('.');
+                var version = versionParts[0] + "." + versionParts[1] + "." + versionParts[2];
 
-                Version versionT = null;
-
-                if (!Version.TryParse(version, out versionT)) continue;
-                if (maxVersion == null || versionT > maxVersion)
-                    maxVersion = versionT;
+                if (!Version.TryParse(version, out var parsedVersion)) continue;
+                if (maxVersion == null || parsedVersion > maxVersion)
+                    maxVersion = parsedVersion;
             }
 
             // Null when no folder parses, which makes loading stop quietly.
@@ -104,9 +102,9 @@ namespace DALRITRO.BRIRARA.EasyAPE.Plugins
             // none did.
             foreach (var plugin in _fileHandlerPlugins)
             {
-                var fileString = new FileInfo(path);
+                var fileInfo = new FileInfo(path);
 
-                if (plugin.CanHandleFileType(fileString.Name))
+                if (plugin.CanHandleFileType(fileInfo.Name))
                     return plugin.HandleFile(path);
             }
             return null;

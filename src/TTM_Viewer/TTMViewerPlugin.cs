@@ -21,11 +21,11 @@ namespace TTM_Viewer
         public PluginBundle HandleFile(string path)
         {
             var importer = new TTMImportService();
-            var ViewModel = new MainWindowViewModel(importer.Import(path), importer);
-            _addChartCommand = ViewModel.AddChartCommand;
+            var viewModel = new MainWindowViewModel(importer.Import(path), importer);
+            _addChartCommand = viewModel.AddChartCommand;
             return new PluginBundle()
             {
-                ViewModel = ViewModel,
+                ViewModel = viewModel,
                 ButtonCommands = new List<CommandModel>
                 {
                     new CommandModel("_Add Chart", "Add Chart", _addChartCommand)

@@ -83,7 +83,7 @@ namespace TTM_Viewer.ExcelImport
             }
         }
 
-        public double GetNullableDouble(int column, int row)
+        public double GetDouble(int column, int row)
         {
             var cellName = GetExcelColumnName(column) + row;
             try

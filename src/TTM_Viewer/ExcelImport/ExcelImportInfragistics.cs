@@ -21,7 +21,7 @@ namespace TTM_Viewer.ExcelImport
         {
             // Invariant culture, so the decimal separator must be '.'. Float also accepts
             // exponents such as "1.5E-3".
-            return double.Parse(valueAsString, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture);
+            return double.Parse(valueAsString, NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -66,38 +66,38 @@ namespace TTM_Viewer.ExcelImport
             CellCount = cellCount;
             RowCount = rowCount;
 
-            List<SimulationResultDTO> simulationresultsData = new List<SimulationResultDTO>();
+            List<SimulationResultDTO> simulationResults = new List<SimulationResultDTO>();
             //ScenarioName
-            string nameOfProduction = workbook.ActiveWorksheet.Rows[0].Cells[1].Value?.ToString();
+            string productName = workbook.ActiveWorksheet.Rows[0].Cells[1].Value?.ToString();
             string scenarioName = workbook.ActiveWorksheet.Rows[0].Cells[0].Value?.ToString();
             string monitoringChannel = workbook.ActiveWorksheet.Rows[1].Cells[1].Value?.ToString();
 
             for (int j = 0; j < cellCount; j++)
             {
-                var output = workbook.ActiveWorksheet.Rows[3].Cells[j].Value.ToString();
+                var header = workbook.ActiveWorksheet.Rows[3].Cells[j].Value.ToString();
 
-                if (checkChannelsEqual(output))
+                if (checkChannelsEqual(header))
                 {
-                    var SimulationresultsData = new SimulationResultDTO(output, "unit", nameOfProduction, monitoringChannel);
-                    simulationresultsData.Add(SimulationresultsData);
+                    var simulationResult = new SimulationResultDTO(header, "unit", productName, monitoringChannel);
+                    simulationResults.Add(simulationResult);
 
                     for (int i = 0; i < rowCount; i++)
                     {
                         if (i == 0)
                         {
-                            var newJ = j;
+                            var productColumn = j;
                             // Column 0 holds the scenario name in row 0, so its product is taken
                             // from column 1.
                             if (j == 0)
                             {
-                                newJ = 1;
+                                productColumn = 1;
                             }
                             // If the cell is empty, the product read for the previous column
                             // carries over.
-                            if (workbook.ActiveWorksheet.Rows[i].Cells[newJ].Value != null)
+                            if (workbook.ActiveWorksheet.Rows[i].Cells[productColumn].Value != null)
                             {
-                                nameOfProduction = workbook.ActiveWorksheet.Rows[i].Cells[newJ].Value.ToString();
-                                SimulationresultsData.Product = nameOfProduction;
+                                productName = workbook.ActiveWorksheet.Rows[i].Cells[productColumn].Value.ToString();
+                                simulationResult.Product = productName;
                             }
                         }
                         if (i == 1)
@@ -105,7 +105,7 @@ namespace TTM_Viewer.ExcelImport
                             if (workbook.ActiveWorksheet.Rows[i].Cells[j].Value != null)
                             {
                                 monitoringChannel = workbook.ActiveWorksheet.Rows[i].Cells[j].Value.ToString();
-                                SimulationresultsData.MonitoringChannel = monitoringChannel;
+                                simulationResult.MonitoringChannel = monitoringChannel;
                             }
                         }
                         if (i == 2)
@@ -114,7 +114,7 @@ namespace TTM_Viewer.ExcelImport
                             {
                                 var compoundString = workbook.ActiveWorksheet.Rows[i].Cells[j].Value.ToString();
 
-                                SimulationresultsData.extractCompoundProperties(compoundString);
+                                simulationResult.extractCompoundProperties(compoundString);
                             }
                         }
                         // Every cell from row 4 down must be filled and numeric, or the import
@@ -123,12 +123,12 @@ namespace TTM_Viewer.ExcelImport
                         {
                             var valueAsString = System.Convert.ToString(workbook.ActiveWorksheet.Rows[i].Cells[j].Value, CultureInfo.InvariantCulture);
 
-                            SimulationresultsData.Values.Add(getDouble(valueAsString));
+                            simulationResult.Values.Add(getDouble(valueAsString));
                         }
                     }
                 }
             }
-            return new SimulationResultOverviewDTO(scenarioName, simulationresultsData);
+            return new SimulationResultOverviewDTO(scenarioName, simulationResults);
         }
     }
 }

@@ -42,24 +42,24 @@ namespace TTM_Viewer.Views
         public CurveSelectionViewModel(Dictionary<string, object> dictionary)
         {
             var curveList = new ObservableCollection<CurveViewModel>();
-            var dict = new SimulationCurvesDictionary();
+            var curvesDictionary = new SimulationCurvesDictionary();
 
             foreach (var mosfetKeyValuePair in dictionary)
             {
                 string mosfetName = mosfetKeyValuePair.Key;
                 // Entries whose value is not a Dictionary<string, object> are skipped without
                 // error.
-                var value = mosfetKeyValuePair.Value as Dictionary<string, object>;
+                var productCurves = mosfetKeyValuePair.Value as Dictionary<string, object>;
 
-                if (value != null)
-                    foreach (var kv2 in value)
+                if (productCurves != null)
+                    foreach (var curveKeyValuePair in productCurves)
                     {
 
-                        string curveKey = kv2.Key;
+                        string curveKey = curveKeyValuePair.Key;
                         // Every curve key must be one of the exact keys in
                         // SimulationCurvesDictionary, such as "IT " with its trailing space; an
                         // unknown key throws KeyNotFoundException and aborts the whole list.
-                        string curveAlias = dict.CurvesDictionary[curveKey];
+                        string curveAlias = curvesDictionary.CurvesDictionary[curveKey];
 
                         curveList.Add(new CurveViewModel
                         {

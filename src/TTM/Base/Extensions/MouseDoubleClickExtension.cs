@@ -7,16 +7,16 @@ namespace TTM.Base.Extensions
     public static class MouseDoubleClickExtension
     {
 
-        public static readonly DependencyProperty MouseDoubleClickProperty = DependencyProperty.RegisterAttached("MouseDoubleClickCommand", typeof(ICommand), typeof(MouseDoubleClickExtension), new PropertyMetadata(AttachOrRemoveMouseDoubleClickEvent));
+        public static readonly DependencyProperty MouseDoubleClickCommandProperty = DependencyProperty.RegisterAttached("MouseDoubleClickCommand", typeof(ICommand), typeof(MouseDoubleClickExtension), new PropertyMetadata(AttachOrRemoveMouseDoubleClickEvent));
 
         public static ICommand GetMouseDoubleClickCommand(DependencyObject obj)
         {
-            return (ICommand)obj.GetValue(MouseDoubleClickProperty);
+            return (ICommand)obj.GetValue(MouseDoubleClickCommandProperty);
         }
 
         public static void SetMouseDoubleClickCommand(DependencyObject obj, ICommand value)
         {
-            obj.SetValue(MouseDoubleClickProperty, value);
+            obj.SetValue(MouseDoubleClickCommandProperty, value);
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace TTM.Base.Extensions
             if (grid?.RowUnderMouse is Infragistics.Controls.Grids.Row)
             {
 
-                var command = (ICommand)(sender as DependencyObject).GetValue(MouseDoubleClickProperty);
+                var command = (ICommand)grid.GetValue(MouseDoubleClickCommandProperty);
 
                 if (command != null && command.CanExecute(grid.CommandParameter))
                 {

@@ -37,7 +37,7 @@ namespace TTM.Base.Views
             {
                 // Unreachable for XamGridBase instances, because the property is registered on
                 // XamGridBase itself.
-                throw new InvalidOperationException("Can only use MyXamGrid.SelectedRowsChangedCommand on a XamGrid control");
+                throw new InvalidOperationException("Can only use XamGridBase.SelectedRowsChangedCommand on a XamGrid control");
             }
 
             if (e.OldValue != null) return;
@@ -236,8 +236,8 @@ namespace TTM.Base.Views
 
             // We need to define one or more cell formats that we will use.
             var grayBrush = new Infragistics.Documents.Excel.WorkbookColorInfo(System.Drawing.Color.LightGray);
-            // Despite the name this is a mid gray (178, 178, 178), used for the header borders.
-            var blackBrush = new Infragistics.Documents.Excel.WorkbookColorInfo(System.Drawing.Color.FromArgb(178, 178, 178));
+            // A mid gray (178, 178, 178) for the header borders.
+            var borderBrush = new Infragistics.Documents.Excel.WorkbookColorInfo(System.Drawing.Color.FromArgb(178, 178, 178));
             var headerCellPattern = new Infragistics.Documents.Excel.CellFillPattern(grayBrush, null, Infragistics.Documents.Excel.FillPatternStyle.Solid);
 
             foreach (Infragistics.Controls.Grids.Row row in Rows)
@@ -261,8 +261,8 @@ namespace TTM.Base.Views
                             // Set cell format and value.
                             worksheet.Columns[i].Width = (int)gridColumn.ActualWidth;
                             workbookCell.CellFormat.Fill = headerCellPattern;
-                            workbookCell.CellFormat.LeftBorderColorInfo = blackBrush;
-                            workbookCell.CellFormat.RightBorderColorInfo = blackBrush;
+                            workbookCell.CellFormat.LeftBorderColorInfo = borderBrush;
+                            workbookCell.CellFormat.RightBorderColorInfo = borderBrush;
                             workbookCell.Value = gridColumn.Key;
                         }
                     }
