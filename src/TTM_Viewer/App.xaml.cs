@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using System.Globalization;
 using TTM.Base.Dialogs;
-using TTM.Base.ViewModels;
 using TTM_Viewer.ExcelImport;
 using TTM_Viewer.Views;
 

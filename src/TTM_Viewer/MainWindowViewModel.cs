@@ -108,7 +108,7 @@ namespace TTM_Viewer
 
                         var newChartViewModel = new ChartViewModel(this, new ObservableCollection<ItCurveValueDTO>(), simulationResultDtos[0].Product, simulationResultDtos[0].Name, simulationResultDtos[0].BasicName + " " + simulationResultDtos[0].Unit, _scenarioName);
                         var index = 0;
-                        foreach (var monitoringCurve in (simulationResultDtos))
+                        foreach (var monitoringCurve in simulationResultDtos)
                         {
                             var seriesToAdd = new ObservableCollection<ItCurveValueDTO>();
                             for (int i = 0; i < xAxisList.Values.Count; i++)

@@ -72,8 +72,8 @@ namespace TTM_Viewer.ExcelImport
                 if (retVal == null)
                     return null;
 
-                if (retVal is double)
-                    return ((double)retVal).ToString(defaultCultureInfo);
+                if (retVal is double number)
+                    return number.ToString(defaultCultureInfo);
 
                 return retVal.ToString();
             }

@@ -10,21 +10,17 @@ namespace TTM_Viewer.ExcelImport
     {
         public SimulationResultOverviewDTO Import(string filePath)
         {
-            SimulationResultOverview overview = Deserialize(filePath);
-            return overview.Map();
+            return Deserialize(filePath).Map();
         }
 
         private SimulationResultOverview Deserialize(string path)
         {
-            SimulationResultOverview overview;
             // FileMode.Open throws if the file is missing, and the stream is closed before mapping
             // begins.
             using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
-                overview = Serializer.Deserialize<SimulationResultOverview>(stream);
+                return Serializer.Deserialize<SimulationResultOverview>(stream);
             }
-
-            return overview;
         }
     }
 }

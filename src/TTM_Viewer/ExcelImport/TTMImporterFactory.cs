@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using TTM_Viewer.ExcelImport;
 
 namespace TTM_Viewer.ExcelImport
 {

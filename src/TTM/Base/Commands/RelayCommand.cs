@@ -66,15 +66,7 @@ namespace TTM.Base.Commands
 
         public void Execute(object parameter)
         {
-            try
-            {
-                _execute.Invoke(parameter);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
-
+            _execute.Invoke(parameter);
         }
 
         #endregion

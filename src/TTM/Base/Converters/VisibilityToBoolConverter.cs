@@ -9,16 +9,14 @@ namespace TTM.Base.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var visible = ((Visibility)value == Visibility.Visible);
-            return visible;
+            return (Visibility)value == Visibility.Visible;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is bool?)
+            if (value is bool visible)
             {
-                var visible = ((bool?)value);
-                if (visible != null && (bool)visible)
+                if (visible)
                 {
                     return Visibility.Visible;
                 }

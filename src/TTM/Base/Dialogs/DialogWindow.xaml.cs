@@ -1,13 +1,11 @@
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using TTM.Base.Dialogs;
 using TTM.Base.ViewModels;
 using Icon = System.Drawing.Icon;
 
@@ -70,8 +68,8 @@ namespace TTM.Base.Dialogs
 
         private void CloseDialog(object s, EventArgs args)
         {
-            /// Accept closing by ViewModel on user request
-            /// Always from inside closing procedures
+            // Accept closing by ViewModel on user request
+            // Always from inside closing procedures
             _acceptClosing = true;
 
             if (!_isClosing)
@@ -91,9 +89,9 @@ namespace TTM.Base.Dialogs
             {
                 var viewModel = DataContext as DefaultDialogViewModel;
 
-                /// If direct closing by user (without DialogResult)
-                /// accept was not set. Forward to VM.CloseCommand
-                /// and wait for user input (close resp. cancel)
+                // If direct closing by user (without DialogResult)
+                // accept was not set. Forward to VM.CloseCommand
+                // and wait for user input (close resp. cancel)
                 if (!_acceptClosing)
                 {
                     ExecuteCloseCommandFromChildViewModel(viewModel);
@@ -130,7 +128,7 @@ namespace TTM.Base.Dialogs
         }
 
         /// <summary>
-        /// Sets a new default value of DialogResult when VM2.CloseCommand was ignored
+        /// Sets a new default value of DialogResult when the child view model's CloseCommand was ignored
         /// </summary>
         /// <param name="dialogViewModel"></param>
         private static void SetDefaultDialogResult(DefaultDialogViewModel dialogViewModel)

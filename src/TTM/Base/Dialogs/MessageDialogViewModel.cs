@@ -1,4 +1,3 @@
-using System.Windows;
 using TTM.Base.ViewModels;
 
 namespace TTM.Base.Dialogs

@@ -70,10 +70,6 @@ namespace TTM.Base.ViewModels
             {
                 Update(e);
             }
-            catch (Exception)
-            {
-                throw;
-            }
             finally
             {
                 IsBusy = false;
@@ -121,7 +117,7 @@ namespace TTM.Base.ViewModels
             var loadingWorker = new System.ComponentModel.BackgroundWorker();
 
             loadingWorker.RunWorkerCompleted
-                += new System.ComponentModel.RunWorkerCompletedEventHandler(loadingWorker_RunWorkerCompleted);
+                += loadingWorker_RunWorkerCompleted;
 
             loadingWorker.DoWork += (o, ea) =>
             {

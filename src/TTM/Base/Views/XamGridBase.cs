@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using TTM.Base.Commands;
 
 namespace TTM.Base.Views
 {
