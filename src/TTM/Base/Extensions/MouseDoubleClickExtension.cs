@@ -43,7 +43,7 @@ namespace TTM.Base.Extensions
             if (grid?.RowUnderMouse is Infragistics.Controls.Grids.Row)
             {
 
-                var command = (ICommand)grid.GetValue(MouseDoubleClickCommandProperty);
+                var command = GetMouseDoubleClickCommand(grid);
 
                 if (command != null && command.CanExecute(grid.CommandParameter))
                 {
